@@ -13,7 +13,7 @@ namespace OrderedPartioner
             Random rand = new Random();
 
             double[] inputData = new double[50000000];
-            double[] resultData = new double[50000000];
+            double[] resultData = new double[inputData.Length];
             var mre = new ManualResetEventSlim();
 
             var inputTask = Task.Factory.StartNew(() =>
